@@ -71,6 +71,8 @@ public class BoardTests : GameTest
         WalkableNodeCell[] chests = cells.Where(cell => cell.isChest).ToArray();
         Assert.InRange(chests.Length, 1, 2);
         Assert.All(chests, chest => Assert.True(chest.isClose && chest.rewardChest.activeSelf && chest.rewardChest.GetComponent<SpriteRenderer>().sprite == chest.chestSprites[0]));
+        int props = Board.transform.GetChildren().Sum(cell => cell.GetChildren().Count(item => (item.tag == "bloodground" || item.tag == "prop1") && item.gameObject.activeSelf));
+        Assert.InRange(props, 1, 5);
         Assert.NotNull(Algorithms.AStar<SpriteCell, FlatHexPoint>(Board.GetGrid(), P(0, 2), P(0, 11), (p, q) => 0, Board.IsCellNotlava, (p, q) => 1));
     }
 
