@@ -326,8 +326,8 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
         lastCharacterCompletedAction = false;
         for (int i = 0; i < NpcList.Count; i++)
         {
-            // A stunned NPC loses its action and only has its state refreshed. NPCs that have not
-            // spawned are skipped entirely.
+            // A stunned NPC loses its action and only has its state refreshed. Once the hero is
+            // dead the others are only marked done. NPCs that have not spawned are skipped entirely.
             if (NpcList[i].GetComponent<Character>().hasSpawn && !NpcList[i].GetComponent<Character>().IsStunned() && ArePlayersAlive())
             {                
                 NpcBehaviour(NpcList[i]);
@@ -335,6 +335,10 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
             else if(NpcList[i].GetComponent<Character>().hasSpawn && NpcList[i].GetComponent<Character>().IsStunned())
             {
                 NpcList[i].GetComponent<Character>().RefreshState();
+            }
+            else if (NpcList[i].GetComponent<Character>().hasSpawn)
+            {
+                NpcList[i].GetComponent<Character>().canAction = true;
             }
         }
         StartCoroutine("CheckForAllEnemiesCompletedAction");

@@ -23,8 +23,8 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
         {
             if (GetGrid().Contains(point + FlatHexPoint.North) && i > 0)
             {
-                // verifica tambem se não é o primeiro point de muro antes de ir em frete (verificação inutil, nao linear muito teclado)
-                if (!GetGrid()[point + FlatHexPoint.North].GetComponent<WalkableNodeCell>().isLava || !GetGrid()[point + FlatHexPoint.North].GetComponent<WalkableNodeCell>().isEntrance)
+                // verifica tambem se não é o primeiro point de muro antes de ir em frete
+                if (!GetGrid()[point + FlatHexPoint.North].GetComponent<WalkableNodeCell>().isLava && !GetGrid()[point + FlatHexPoint.North].GetComponent<WalkableNodeCell>().isEntrance)
                 {
                      PlayerRangedListPoint.Add(point + FlatHexPoint.North);
                     point += FlatHexPoint.North;
@@ -43,8 +43,8 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
         {
             if (GetGrid().Contains(point + FlatHexPoint.NorthWest) && i > 0)
             {
-                // verifica tambem se não é o primeiro point de muro antes de ir em frete (verificação inutil, nao linear muito teclado)
-                if (!GetGrid()[point + FlatHexPoint.NorthWest].GetComponent<WalkableNodeCell>().isLava || !GetGrid()[point + FlatHexPoint.NorthWest].GetComponent<WalkableNodeCell>().isEntrance)
+                // verifica tambem se não é o primeiro point de muro antes de ir em frete
+                if (!GetGrid()[point + FlatHexPoint.NorthWest].GetComponent<WalkableNodeCell>().isLava && !GetGrid()[point + FlatHexPoint.NorthWest].GetComponent<WalkableNodeCell>().isEntrance)
                 {
                     PlayerRangedListPoint.Add(point + FlatHexPoint.NorthWest);
                     point += FlatHexPoint.NorthWest;
@@ -64,8 +64,8 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
         {
             if (GetGrid().Contains(point + FlatHexPoint.NorthEast) && i > 0)
             {
-                // verifica tambem se não é o primeiro point de muro antes de ir em frete (verificação inutil, nao linear muito teclado)
-                if (!GetGrid()[point + FlatHexPoint.NorthEast].GetComponent<WalkableNodeCell>().isLava || !GetGrid()[point + FlatHexPoint.NorthEast].GetComponent<WalkableNodeCell>().isEntrance)
+                // verifica tambem se não é o primeiro point de muro antes de ir em frete
+                if (!GetGrid()[point + FlatHexPoint.NorthEast].GetComponent<WalkableNodeCell>().isLava && !GetGrid()[point + FlatHexPoint.NorthEast].GetComponent<WalkableNodeCell>().isEntrance)
                 {
                     PlayerRangedListPoint.Add(point + FlatHexPoint.NorthEast);
                     point += FlatHexPoint.NorthEast;
@@ -87,8 +87,8 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
         {
             if (GetGrid().Contains(point + FlatHexPoint.South) && i > 0)
             {
-                // verifica tambem se não é o primeiro point de muro antes de ir em frete (verificação inutil, nao linear muito teclado)
-                if (!GetGrid()[point + FlatHexPoint.South].GetComponent<WalkableNodeCell>().isLava || !GetGrid()[point + FlatHexPoint.South].GetComponent<WalkableNodeCell>().isEntrance)
+                // verifica tambem se não é o primeiro point de muro antes de ir em frete
+                if (!GetGrid()[point + FlatHexPoint.South].GetComponent<WalkableNodeCell>().isLava && !GetGrid()[point + FlatHexPoint.South].GetComponent<WalkableNodeCell>().isEntrance)
                 {
                     PlayerRangedListPoint.Add(point + FlatHexPoint.South);
                     point += FlatHexPoint.South;
@@ -108,8 +108,8 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
         {
             if (GetGrid().Contains(point + FlatHexPoint.SouthWest) && i > 0)
             {
-                // verifica tambem se não é o primeiro point de muro antes de ir em frete (verificação inutil, nao linear muito teclado)
-                if (!GetGrid()[point + FlatHexPoint.SouthWest].GetComponent<WalkableNodeCell>().isLava || !GetGrid()[point + FlatHexPoint.SouthWest].GetComponent<WalkableNodeCell>().isEntrance)
+                // verifica tambem se não é o primeiro point de muro antes de ir em frete
+                if (!GetGrid()[point + FlatHexPoint.SouthWest].GetComponent<WalkableNodeCell>().isLava && !GetGrid()[point + FlatHexPoint.SouthWest].GetComponent<WalkableNodeCell>().isEntrance)
                 {
                     PlayerRangedListPoint.Add(point + FlatHexPoint.SouthWest);
                     point += FlatHexPoint.SouthWest;
@@ -129,8 +129,8 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
         {
             if (GetGrid().Contains(point + FlatHexPoint.SouthEast) && i > 0)
             {
-                // verifica tambem se não é o primeiro point de muro antes de ir em frete (verificação inutil, nao linear muito teclado)
-                if (!GetGrid()[point + FlatHexPoint.SouthEast].GetComponent<WalkableNodeCell>().isLava || !GetGrid()[point + FlatHexPoint.SouthEast].GetComponent<WalkableNodeCell>().isEntrance)
+                // verifica tambem se não é o primeiro point de muro antes de ir em frete
+                if (!GetGrid()[point + FlatHexPoint.SouthEast].GetComponent<WalkableNodeCell>().isLava && !GetGrid()[point + FlatHexPoint.SouthEast].GetComponent<WalkableNodeCell>().isEntrance)
                 {
                     PlayerRangedListPoint.Add(point + FlatHexPoint.SouthEast);
                     point += FlatHexPoint.SouthEast;

@@ -35,6 +35,16 @@ public class EnemyTurnTests : GameTest
     }
 
     [Fact]
+    public void TheRangedEnemyHeadsForAShootingCellThatIsNotLava()
+    {
+        ClearBoard(P(0, 2));
+        Cell(P(0, 4)).isLava = true;
+        Character ranged = Spawn((int)Character.CharacterTypeReference.NpcRanged, P(1, 4));
+        NpcTurn();
+        Assert.Equal(1, ranged.currentPositionCell.DistanceFrom(P(2, 2)));
+    }
+
+    [Fact]
     public void TheWarlockComesWithinItsReachThenCasts()
     {
         ClearBoard(P(0, 2));
@@ -126,9 +136,11 @@ public class EnemyTurnTests : GameTest
     {
         ClearBoard(P(0, 2));
         Hero.healthPoints = 1;
-        Spawn((int)Character.CharacterTypeReference.NpcMelee, P(0, 3));
+        Character first = Spawn((int)Character.CharacterTypeReference.NpcMelee, P(0, 3));
+        Character second = Spawn((int)Character.CharacterTypeReference.NpcMelee, P(1, 2));
         NpcTurn();
         Assert.Equal(0, Hero.healthPoints);
+        Assert.False(first.canAction || second.canAction);
         Assert.False(Board.CanPlayerMove());
         Tap(P(1, 2));
         Assert.Equal(P(0, 2), Hero.currentPositionCell);
