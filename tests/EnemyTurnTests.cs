@@ -137,7 +137,7 @@ public class EnemyTurnTests : GameTest
         ClearBoard(P(0, 2));
         Hero.healthPoints = 1;
         Character first = Spawn((int)Character.CharacterTypeReference.NpcMelee, P(0, 3));
-        Character second = Spawn((int)Character.CharacterTypeReference.NpcMelee, P(1, 2));
+        Character second = Spawn((int)Character.CharacterTypeReference.NpcMelee, P(0, 1));
         NpcTurn();
         Assert.Equal(0, Hero.healthPoints);
         Assert.False(first.canAction || second.canAction);
