@@ -32,12 +32,12 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint> {
 					) {
 					
 					// With the jump-kill upgrade an occupied cell can be a target when an enemy
-					// stands on it, unless that enemy's type is 6, 7 or 8; other occupied cells
-					// without a spawned enemy remain targets as well.
+					// stands on it, unless it is a demon boss 1, a demon or a demon boss 3; other
+					// occupied cells without a spawned enemy remain targets as well.
 					if (HasEnemyInPointAndSpawned(hexPointTarget)) {
-						if (ReturnEnemyNPCinPoint(hexPointTarget).GetComponent<Character>().typeOfCharacter != 6 &&
-							ReturnEnemyNPCinPoint(hexPointTarget).GetComponent<Character>().typeOfCharacter != 7 &&
-							ReturnEnemyNPCinPoint(hexPointTarget).GetComponent<Character>().typeOfCharacter != 8
+						if (ReturnEnemyNPCinPoint(hexPointTarget).GetComponent<Character>().typeOfCharacter != (int)Character.CharacterTypeReference.DemonBosstype1 &&
+							ReturnEnemyNPCinPoint(hexPointTarget).GetComponent<Character>().typeOfCharacter != (int)Character.CharacterTypeReference.DemonType1 &&
+							ReturnEnemyNPCinPoint(hexPointTarget).GetComponent<Character>().typeOfCharacter != (int)Character.CharacterTypeReference.DemonBosstype3
 							) {
 							GetGrid()[hexPointTarget].GetComponent<WalkableNodeCell>().gameTargetsPlayer.SetActive(true);
 							PlayerPointsInRange.Add(hexPointTarget);
@@ -336,9 +336,9 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint> {
 	public void UpdatePointsInRange(GameObject thisCharacter) {
 		PointsInRange.Clear();
 		FlatHexPoint hexPoint = thisCharacter.GetComponent<Character>().currentPositionCell;
-		// Only character type 2 gets ranged points; for any other type PointsInRange is left empty
+		// Only the ranged enemy gets ranged points; for any other type PointsInRange is left empty
 		// after the Clear.
-		if (thisCharacter.GetComponent<Character>().typeOfCharacter == 2) {
+		if (thisCharacter.GetComponent<Character>().typeOfCharacter == (int)Character.CharacterTypeReference.NpcRanged) {
 
 			// Range is 4 cells, or 5 in dungeons 1 and 2.
 			int maxRange = 4;

@@ -133,7 +133,7 @@ public class BoardTests : GameTest
         Assert.All(enemies, point =>
         {
             Assert.True(Cell(point).isOcupied && Cell(point).numberInGrid >= 10);
-            Assert.Equal(2, Board.ReturnEnemyNPCinPoint(point).GetComponent<Character>().typeOfCharacter);
+            Assert.Equal((int)Character.CharacterTypeReference.NpcRanged, Board.ReturnEnemyNPCinPoint(point).GetComponent<Character>().typeOfCharacter);
         });
         Assert.False(Board.NoEnemiesNPC());
         Manager.isTrainingDungeon = true;
@@ -144,7 +144,7 @@ public class BoardTests : GameTest
         Board.SpawnEnemyAt((int)Character.CharacterTypeReference.DemonMaster, P(1, 5));
         Character master = Board.ReturnEnemyNPCinPoint(P(1, 5)).GetComponent<Character>();
         Character riser = Board.ReturnEnemyNPCinPoint(P(0, 5)).GetComponent<Character>();
-        Assert.Equal(4, riser.typeOfCharacter);
+        Assert.Equal((int)Character.CharacterTypeReference.DemonRisertype, riser.typeOfCharacter);
         Assert.Equal(3, riser.healthPoints);
         Assert.True(Cell(P(0, 5)).isOcupied && Cell(P(1, 5)).isOcupied && master.canAction);
         Assert.Equal(Cell(P(1, 5)).transform.position + Board.characterVecCompensator, master.transform.position);
