@@ -221,7 +221,6 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
                 IsCellAccessibleWithEntrance,
                 (a, b) => 1.0f) != null)
             {
-                var destination = grid[thisPoint];
                 // Any move still in progress is cancelled before the new path is set.
                 CancelPreviousMove();
                 var pathPrintTest = grid.AStar(
@@ -246,7 +245,6 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
                 IsCellAccessible,
                 (a, b) => 1.0f) != null)
             {
-                var destination = grid[thisPoint];
                 CancelPreviousMove();
                 var pathPrintTest = grid.AStar(
                 Player1.GetComponent<Character>().currentPositionCell,
@@ -271,7 +269,6 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
                 IsCellAccessibleWithChest,
                 (a, b) => 1.0f) != null)
             {
-                var destination = grid[thisPoint];
                 CancelPreviousMove();
                 var pathPrintTest = grid.AStar(
                 Player1.GetComponent<Character>().currentPositionCell,

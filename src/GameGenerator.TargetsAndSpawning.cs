@@ -18,7 +18,6 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint> {
 		PlayerPointsInRange.Clear();
 		FlatHexPoint hexPoint = Player1.GetComponent<Character>().currentPositionCell;
 		var points =  grid.GetPointsInRange(hexPoint, GiveAlwaysTrue, (p, q) => 1, maxRange);
-		Color myRedColor = new Color(1f, 0.8666667f, 0.10980392f);
 
 		int count = 0;
 		if (gameManager.HasJumpKill()) {
@@ -89,7 +88,6 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint> {
 		PlayerPointsInRange.Clear();
 		FlatHexPoint hexPoint = Player1.GetComponent<Character>().currentPositionCell;
 		var points = grid.GetPointsInRange(hexPoint, GiveAlwaysTrue, (p, q) => 1, maxRange);
-		Color myRedColor = new Color(1f, 0.8666667f, 0.10980392f);
 		int count = 0;
 		foreach (FlatHexPoint hexPointTarget in points) {
 			// The explosive throw ignores walkability and occupancy; only the player's cell and
@@ -106,7 +104,6 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint> {
 		PlayerPointsInRange.Clear();
 		FlatHexPoint hexPoint = Player1.GetComponent<Character>().currentPositionCell;
 		var points = grid.GetPointsInRange(hexPoint, GiveAlwaysTrue, (p, q) => 1, maxRange);
-		Color myRedColor = new Color(1f, 0.8666667f, 0.10980392f);
 		int count = 0;
 		foreach (FlatHexPoint hexPointTarget in points) {
 			// The knife accepts every cell in range apart from the first point yielded, so
@@ -201,7 +198,6 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint> {
 
 		// Only cells collected by the six rays are highlighted, and each one is lit once here
 		// after all rays are built.
-		Color myRedColor = new Color(1f, 0.8666667f, 0.10980392f);
 		foreach (FlatHexPoint hexPointTarget in PlayerPointsInRange) {
 			GetGrid()[hexPointTarget].GetComponent<WalkableNodeCell>().gameTargetsPlayer.SetActive(true);
 		}
@@ -510,7 +506,6 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint> {
 		// The demon master reaches up to four cells and never the ring next to itself; cells must
 		// be walkable and free of lava, but they may be occupied.
 		var points = grid.GetPointsInRange(hexPoint, GiveAlwaysTrue, (p, q) => 1, 4);
-		Color myRedColor = new Color(1f, 0.8666667f, 0.10980392f);
 		int count = 0;
 		foreach (FlatHexPoint hexPointTarget in points) {
 			if (count != 0

@@ -211,7 +211,6 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint> {
 	public void GenerateEasyLevel() {
 		ResetAllNPC ();
 		
-		int inRow = 0;
 		foreach (Transform row in transform.GetChildren()) {
 			foreach (Transform item in row.GetChildren()) {
 				if (item.tag == "hexsprite") {
@@ -226,7 +225,6 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint> {
 
 				}
 			}
-			inRow++;
 		}
 
 		// Range with int arguments excludes the upper bound, so this asks for 2 or 3 lava
@@ -273,7 +271,6 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint> {
 	public void GenerateBossLevel() {
 		ResetAllNPC();
 
-		int inRow = 0;
 		foreach (Transform row in transform.GetChildren()) {
 			foreach (Transform item in row.GetChildren()) {
 				if (item.tag == "hexsprite") {
@@ -288,7 +285,6 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint> {
 
 				}
 			}
-			inRow++;
 		}
 
 		int[] lavaTiles = GetPositionsForLavalBoss (UnityEngine.Random.Range(2, 4));
@@ -310,7 +306,6 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint> {
 		
 		ResetAllNPC();
 
-		int inRow = 0;
 		foreach (Transform row in transform.GetChildren()) {
 			foreach (Transform item in row.GetChildren()) {
 				if (item.tag == "hexsprite") {
@@ -325,7 +320,6 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint> {
 
 				}
 			}
-			inRow++;
 		}
 
 
@@ -335,7 +329,6 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint> {
 	private void GenerateTrainingLevel2() {
 		ResetAllNPC();
 
-		int inRow = 0;
 		foreach (Transform row in transform.GetChildren()) {
 			foreach (Transform item in row.GetChildren()) {
 				if (item.tag == "hexsprite") {
@@ -350,7 +343,6 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint> {
 
 				}
 			}
-			inRow++;
 		}
 
 		// These are fixed lava cells picked by child index, so they depend on the child order set
