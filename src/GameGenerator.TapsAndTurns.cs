@@ -223,13 +223,13 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
             {
                 // Any move still in progress is cancelled before the new path is set.
                 CancelPreviousMove();
-                var pathPrintTest = grid.AStar(
+                var path = grid.AStar(
                 Player1.GetComponent<Character>().currentPositionCell,
                 thisPoint,
                 (a, b) => 0,
                 IsCellAccessibleWithEntrance,
                 (a, b) => 1.0f);
-                Player1.GetComponent<Character>().SetMoveCharacter(pathPrintTest);
+                Player1.GetComponent<Character>().SetMoveCharacter(path);
             }
         }
     }
@@ -246,13 +246,13 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
                 (a, b) => 1.0f) != null)
             {
                 CancelPreviousMove();
-                var pathPrintTest = grid.AStar(
+                var path = grid.AStar(
                 Player1.GetComponent<Character>().currentPositionCell,
                 thisPoint,
                 (a, b) => 0,
                 IsCellAccessible,
                 (a, b) => 1.0f);
-                Player1.GetComponent<Character>().SetMoveCharacter(pathPrintTest);
+                Player1.GetComponent<Character>().SetMoveCharacter(path);
             }
         }
     }
@@ -270,7 +270,7 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
                 (a, b) => 1.0f) != null)
             {
                 CancelPreviousMove();
-                var pathPrintTest = grid.AStar(
+                var path = grid.AStar(
                 Player1.GetComponent<Character>().currentPositionCell,
                 thisPoint,
                 (a, b) => 0,
@@ -278,7 +278,7 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
                 (a, b) => 1.0f);
                 // ButLast drops the chest cell from the path, so the hero stops beside the chest.
                 // A later tap from that adjacent cell opens it.
-                Player1.GetComponent<Character>().SetMoveCharacter(pathPrintTest.ButLast());
+                Player1.GetComponent<Character>().SetMoveCharacter(path.ButLast());
             }
         }
     }
@@ -612,13 +612,13 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
                 IsCellAccessibleWithPlayerInIt,
                 (a, b) => 1.0f) != null)
             {
-                var pathPrintTest = grid.AStar(
+                var path = grid.AStar(
                 thisNPC.GetComponent<Character>().currentPositionCell,
                 thisPoint,
                 (a, b) => 0,
                 IsCellAccessibleWithPlayerInIt,
                 (a, b) => 1.0f);
-                thisNPC.GetComponent<Character>().SetMoveCharacter(pathPrintTest);
+                thisNPC.GetComponent<Character>().SetMoveCharacter(path);
                 canMoveQuick = true;
             }
         }
@@ -643,13 +643,13 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
                         IsCellAccessible,
                         (a, b) => 1.0f) != null)
                     {
-                        var pathPrintTest = grid.AStar(
+                        var path = grid.AStar(
                         thisNPC.GetComponent<Character>().currentPositionCell,
                         point,
                         (a, b) => 0,
                         IsCellAccessible,
                         (a, b) => 1.0f);
-                        thisNPC.GetComponent<Character>().SetMoveCharacter(pathPrintTest);
+                        thisNPC.GetComponent<Character>().SetMoveCharacter(path);
                         canMoveQuick = true;
                     }
                 }
