@@ -42,25 +42,25 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
         if (!hasPathAvailabel)
         {
             List<FlatHexPoint> neighborsPoint = new List<FlatHexPoint>();
-            foreach (FlatHexPoint src in grid.GetNeighbors(thisNPC.GetComponent<Character>().currentPositionCell))
+            foreach (FlatHexPoint neighbour in grid.GetNeighbors(thisNPC.GetComponent<Character>().currentPositionCell))
             {
-                neighborsPoint.Add(src);
+                neighborsPoint.Add(neighbour);
             }
 
             // Shuffling makes the fallback direction random; the first neighbour that is free and
             // reachable wins.
             neighborsPoint.Shuffle<FlatHexPoint>();
 
-            foreach (FlatHexPoint src in neighborsPoint)
+            foreach (FlatHexPoint neighbour in neighborsPoint)
             {
-                if (IsCellAccessible(grid[src]))
+                if (IsCellAccessible(grid[neighbour]))
                 {
-                    if (Algorithms.AStar<SpriteCell, FlatHexPoint>(grid, thisNPC.GetComponent<Character>().currentPositionCell, src, (p, q) => p.DistanceFrom(q), IsCellAccessible, (p, q) => 1) != null)
+                    if (Algorithms.AStar<SpriteCell, FlatHexPoint>(grid, thisNPC.GetComponent<Character>().currentPositionCell, neighbour, (p, q) => p.DistanceFrom(q), IsCellAccessible, (p, q) => 1) != null)
                     {
                         IEnumerable<FlatHexPoint> path = (Algorithms.AStar<SpriteCell, FlatHexPoint>(
                           grid,
                           thisNPC.GetComponent<Character>().currentPositionCell,
-                          src,
+                          neighbour,
                           (p, q) => p.DistanceFrom(q),
                           IsCellAccessible,
                           (p, q) => 1));
@@ -121,23 +121,23 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
         if (!hasPathAvailabel)
         {
             List<FlatHexPoint> neighborsPoint = new List<FlatHexPoint>();
-            foreach (FlatHexPoint src in grid.GetNeighbors(thisNPC.GetComponent<Character>().currentPositionCell))
+            foreach (FlatHexPoint neighbour in grid.GetNeighbors(thisNPC.GetComponent<Character>().currentPositionCell))
             {
-                neighborsPoint.Add(src);
+                neighborsPoint.Add(neighbour);
             }
 
             neighborsPoint.Shuffle<FlatHexPoint>();
 
-            foreach (FlatHexPoint src in neighborsPoint)
+            foreach (FlatHexPoint neighbour in neighborsPoint)
             {
-                if (IsCellAccessible(grid[src]))
+                if (IsCellAccessible(grid[neighbour]))
                 {
-                    if (Algorithms.AStar<SpriteCell, FlatHexPoint>(grid, thisNPC.GetComponent<Character>().currentPositionCell, src, (p, q) => p.DistanceFrom(q), IsCellAccessible, (p, q) => 1) != null)
+                    if (Algorithms.AStar<SpriteCell, FlatHexPoint>(grid, thisNPC.GetComponent<Character>().currentPositionCell, neighbour, (p, q) => p.DistanceFrom(q), IsCellAccessible, (p, q) => 1) != null)
                     {
                         IEnumerable<FlatHexPoint> path = (Algorithms.AStar<SpriteCell, FlatHexPoint>(
                           grid,
                           thisNPC.GetComponent<Character>().currentPositionCell,
-                          src,
+                          neighbour,
                           (p, q) => p.DistanceFrom(q),
                           IsCellAccessible,
                           (p, q) => 1));
@@ -198,25 +198,25 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
 
 
             List<FlatHexPoint> neighborsPoint = new List<FlatHexPoint>();
-            foreach (FlatHexPoint src in grid.GetNeighbors(thisNPC.GetComponent<Character>().currentPositionCell))
+            foreach (FlatHexPoint neighbour in grid.GetNeighbors(thisNPC.GetComponent<Character>().currentPositionCell))
             {
-                neighborsPoint.Add(src);
+                neighborsPoint.Add(neighbour);
             }
 
             neighborsPoint.Shuffle<FlatHexPoint>();
 
-            foreach (FlatHexPoint src in neighborsPoint)
+            foreach (FlatHexPoint neighbour in neighborsPoint)
             {
                 // The random step falls back to plain IsCellAccessible, so the boss never steps
                 // into an occupied neighbour.
-                if (IsCellAccessible(grid[src]))
+                if (IsCellAccessible(grid[neighbour]))
                 {
-                    if (Algorithms.AStar<SpriteCell, FlatHexPoint>(grid, thisNPC.GetComponent<Character>().currentPositionCell, src, (p, q) => p.DistanceFrom(q), IsCellAccessible, (p, q) => 1) != null)
+                    if (Algorithms.AStar<SpriteCell, FlatHexPoint>(grid, thisNPC.GetComponent<Character>().currentPositionCell, neighbour, (p, q) => p.DistanceFrom(q), IsCellAccessible, (p, q) => 1) != null)
                     {
                         IEnumerable<FlatHexPoint> path = (Algorithms.AStar<SpriteCell, FlatHexPoint>(
                           grid,
                           thisNPC.GetComponent<Character>().currentPositionCell,
-                          src,
+                          neighbour,
                           (p, q) => p.DistanceFrom(q),
                           IsCellAccessible,
                           (p, q) => 1));
@@ -264,9 +264,9 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
     /// </summary>
     private Boolean PointIsMyNeighbour(FlatHexPoint thisPoint)
     {
-        foreach (FlatHexPoint src in grid.GetNeighbors(Player1.GetComponent<Character>().currentPositionCell))
+        foreach (FlatHexPoint neighbour in grid.GetNeighbors(Player1.GetComponent<Character>().currentPositionCell))
         {
-            if (thisPoint.Equals(src))
+            if (thisPoint.Equals(neighbour))
             {
                 return true;
             }
@@ -291,9 +291,9 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
 
     public bool HasEnemyInMyNeighbour(FlatHexPoint thisPoint)
     {
-        foreach (FlatHexPoint src in grid.GetNeighbors(thisPoint))
+        foreach (FlatHexPoint neighbour in grid.GetNeighbors(thisPoint))
         {
-            if (HasEnemyInPointAndSpawned(src))
+            if (HasEnemyInPointAndSpawned(neighbour))
             {
                 return true;
             }
@@ -365,9 +365,9 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
     private Boolean IsPlayerNear(GameObject thisCharacter)
     {
 
-        foreach (FlatHexPoint src in grid.GetNeighbors(Player1.GetComponent<Character>().currentPositionCell))
+        foreach (FlatHexPoint neighbour in grid.GetNeighbors(Player1.GetComponent<Character>().currentPositionCell))
         {
-            if (src.Equals(thisCharacter.GetComponent<Character>().currentPositionCell))
+            if (neighbour.Equals(thisCharacter.GetComponent<Character>().currentPositionCell))
             {
                 return true;
             }
@@ -463,11 +463,11 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
     {
         List<FlatHexPoint> listNeighbords = new List<FlatHexPoint>();
 
-        foreach (FlatHexPoint src in grid.GetNeighbors(Player1.GetComponent<Character>().currentPositionCell))
+        foreach (FlatHexPoint neighbour in grid.GetNeighbors(Player1.GetComponent<Character>().currentPositionCell))
         {
-            if (PointsInDemonMasterRange.Contains(src))
+            if (PointsInDemonMasterRange.Contains(neighbour))
             {
-                listNeighbords.Add(src);
+                listNeighbords.Add(neighbour);
             }
         }
 
