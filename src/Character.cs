@@ -41,7 +41,7 @@ public class Character : MonoBehaviour
 
     void Awake()
     {
-        gameGenerator = (GameObject.FindGameObjectWithTag("board")).GetComponent<GameGenerator>();
+        gameGenerator = GameObject.FindGameObjectWithTag("board").GetComponent<GameGenerator>();
     }
 
     public void SetTypeOfCharacter(int type)

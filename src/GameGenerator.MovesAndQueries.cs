@@ -25,13 +25,13 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
                 // SetMoveCharacter.
                 if (Algorithms.AStar<SpriteCell, FlatHexPoint>(grid, thisNPC.GetComponent<Character>().currentPositionCell, playerPoint, (p, q) => p.DistanceFrom(q), IsCellAccessible, (p, q) => 1) != null)
                 {
-                    IEnumerable<FlatHexPoint> path = (Algorithms.AStar<SpriteCell, FlatHexPoint>(
+                    IEnumerable<FlatHexPoint> path = Algorithms.AStar<SpriteCell, FlatHexPoint>(
                       grid,
                       thisNPC.GetComponent<Character>().currentPositionCell,
                       playerPoint,
                       (p, q) => p.DistanceFrom(q),
                       IsCellAccessible,
-                      (p, q) => 1));
+                      (p, q) => 1);
 
                     thisNPC.GetComponent<Character>().SetMoveCharacter(path);
                     hasPathAvailabel = true;
@@ -57,13 +57,13 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
                 {
                     if (Algorithms.AStar<SpriteCell, FlatHexPoint>(grid, thisNPC.GetComponent<Character>().currentPositionCell, neighbour, (p, q) => p.DistanceFrom(q), IsCellAccessible, (p, q) => 1) != null)
                     {
-                        IEnumerable<FlatHexPoint> path = (Algorithms.AStar<SpriteCell, FlatHexPoint>(
+                        IEnumerable<FlatHexPoint> path = Algorithms.AStar<SpriteCell, FlatHexPoint>(
                           grid,
                           thisNPC.GetComponent<Character>().currentPositionCell,
                           neighbour,
                           (p, q) => p.DistanceFrom(q),
                           IsCellAccessible,
-                          (p, q) => 1));
+                          (p, q) => 1);
 
                         thisNPC.GetComponent<Character>().SetMoveCharacter(path);
                         hasPathAvailabel = true;
@@ -104,13 +104,13 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
             {
                 if (Algorithms.AStar<SpriteCell, FlatHexPoint>(grid, thisNPC.GetComponent<Character>().currentPositionCell, playerPoint, (p, q) => p.DistanceFrom(q), IsCellAccessible, (p, q) => 1) != null)
                 {
-                    IEnumerable<FlatHexPoint> path = (Algorithms.AStar<SpriteCell, FlatHexPoint>(
+                    IEnumerable<FlatHexPoint> path = Algorithms.AStar<SpriteCell, FlatHexPoint>(
                       grid,
                       thisNPC.GetComponent<Character>().currentPositionCell,
                       playerPoint,
                       (p, q) => p.DistanceFrom(q),
                       IsCellAccessible,
-                      (p, q) => 1));
+                      (p, q) => 1);
 
                     thisNPC.GetComponent<Character>().SetMoveCharacter(path);
                     hasPathAvailabel = true;
@@ -134,13 +134,13 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
                 {
                     if (Algorithms.AStar<SpriteCell, FlatHexPoint>(grid, thisNPC.GetComponent<Character>().currentPositionCell, neighbour, (p, q) => p.DistanceFrom(q), IsCellAccessible, (p, q) => 1) != null)
                     {
-                        IEnumerable<FlatHexPoint> path = (Algorithms.AStar<SpriteCell, FlatHexPoint>(
+                        IEnumerable<FlatHexPoint> path = Algorithms.AStar<SpriteCell, FlatHexPoint>(
                           grid,
                           thisNPC.GetComponent<Character>().currentPositionCell,
                           neighbour,
                           (p, q) => p.DistanceFrom(q),
                           IsCellAccessible,
-                          (p, q) => 1));
+                          (p, q) => 1);
 
                         thisNPC.GetComponent<Character>().SetMoveCharacter(path);
                         hasPathAvailabel = true;
@@ -180,13 +180,13 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
         {
             if (Algorithms.AStar<SpriteCell, FlatHexPoint>(grid, thisNPC.GetComponent<Character>().currentPositionCell, playerPoint, (p, q) => p.DistanceFrom(q), IsCellAccessibleWithPlayerInIt, (p, q) => 1) != null)
             {
-                IEnumerable<FlatHexPoint> path = (Algorithms.AStar<SpriteCell, FlatHexPoint>(
+                IEnumerable<FlatHexPoint> path = Algorithms.AStar<SpriteCell, FlatHexPoint>(
                   grid,
                   thisNPC.GetComponent<Character>().currentPositionCell,
                   playerPoint,
                   (p, q) => p.DistanceFrom(q),
                   IsCellAccessibleWithPlayerInIt,
-                  (p, q) => 1));
+                  (p, q) => 1);
 
                 thisNPC.GetComponent<Character>().SetMoveCharacter(path);
                 hasPathAvailabel = true;
@@ -213,13 +213,13 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
                 {
                     if (Algorithms.AStar<SpriteCell, FlatHexPoint>(grid, thisNPC.GetComponent<Character>().currentPositionCell, neighbour, (p, q) => p.DistanceFrom(q), IsCellAccessible, (p, q) => 1) != null)
                     {
-                        IEnumerable<FlatHexPoint> path = (Algorithms.AStar<SpriteCell, FlatHexPoint>(
+                        IEnumerable<FlatHexPoint> path = Algorithms.AStar<SpriteCell, FlatHexPoint>(
                           grid,
                           thisNPC.GetComponent<Character>().currentPositionCell,
                           neighbour,
                           (p, q) => p.DistanceFrom(q),
                           IsCellAccessible,
-                          (p, q) => 1));
+                          (p, q) => 1);
 
                         thisNPC.GetComponent<Character>().SetMoveCharacter(path);
                         hasPathAvailabel = true;
@@ -520,13 +520,13 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
     /// <returns></returns>
     public int RealDistanceFromPoints(FlatHexPoint pointA, FlatHexPoint pointB)
     {
-        IEnumerable<FlatHexPoint> path = (Algorithms.AStar<SpriteCell, FlatHexPoint>(
+        IEnumerable<FlatHexPoint> path = Algorithms.AStar<SpriteCell, FlatHexPoint>(
              GetGrid(),
              pointA,
              pointB,
              (p, q) => p.DistanceFrom(q),
              GiveAlwaysTrue,
-             (p, q) => 1));
+             (p, q) => 1);
 
         return path.ToPointList().Count;
     }

@@ -247,9 +247,9 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint> {
 			int randomId = listOfSpawnPoints[UnityEngine.Random.Range(0, listOfSpawnPoints.Length)];
 			// A drawn cell is skipped if it is blocked, occupied or a chest, and a new random
 			// index is drawn.
-			if ((this.transform.GetChild(randomId)).GetComponent<WalkableNodeCell>().isWalkable &&
-				!(this.transform.GetChild(randomId)).GetComponent<WalkableNodeCell>().isOcupied &&
-				!(this.transform.GetChild(randomId)).GetComponent<WalkableNodeCell>().isChest) {
+			if (this.transform.GetChild(randomId).GetComponent<WalkableNodeCell>().isWalkable &&
+				!this.transform.GetChild(randomId).GetComponent<WalkableNodeCell>().isOcupied &&
+				!this.transform.GetChild(randomId).GetComponent<WalkableNodeCell>().isChest) {
 
 				// The first NPC from the pool without hasSpawn is placed; marking the cell
 				// occupied right away keeps the next draw from choosing the same cell.

@@ -99,7 +99,7 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint> {
 
 
 	void Awake () {
-		gameManager = (GameObject.FindGameObjectWithTag ("manager")).GetComponent<GameManager> ();
+		gameManager = GameObject.FindGameObjectWithTag ("manager").GetComponent<GameManager> ();
 		transform.position = new Vector3 (0, -340, 0);
 
 		// BuildGrid runs before BuildNPCs, so the cells exist by the time NPCs are built.

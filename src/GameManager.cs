@@ -28,7 +28,7 @@ public class GameManager : MonoBehaviour
 
     void Awake()
     {
-        gameGenerator = (GameObject.FindGameObjectWithTag("board")).GetComponent<GameGenerator>();
+        gameGenerator = GameObject.FindGameObjectWithTag("board").GetComponent<GameGenerator>();
     }
 
     void Start()
