@@ -211,10 +211,10 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint> {
 	public void GenerateEasyLevel() {
 		ResetAllNPC ();
 		
-		foreach (Transform row in transform.GetChildren()) {
-			foreach (Transform item in row.GetChildren()) {
+		foreach (Transform cell in transform.GetChildren()) {
+			foreach (Transform item in cell.GetChildren()) {
 				if (item.tag == "hexsprite") {
-					EnableObjectWithImage (row.gameObject, 0);
+					EnableObjectWithImage (cell.gameObject, 0);
 
 					//random x flip
 					if (UnityEngine.Random.Range (0, 2) == 0) {
@@ -271,10 +271,10 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint> {
 	public void GenerateBossLevel() {
 		ResetAllNPC();
 
-		foreach (Transform row in transform.GetChildren()) {
-			foreach (Transform item in row.GetChildren()) {
+		foreach (Transform cell in transform.GetChildren()) {
+			foreach (Transform item in cell.GetChildren()) {
 				if (item.tag == "hexsprite") {
-					EnableObjectWithImage (row.gameObject, 0);
+					EnableObjectWithImage (cell.gameObject, 0);
 
 					//random x flip
 					if (UnityEngine.Random.Range (0, 2) == 0) {
@@ -306,10 +306,10 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint> {
 		
 		ResetAllNPC();
 
-		foreach (Transform row in transform.GetChildren()) {
-			foreach (Transform item in row.GetChildren()) {
+		foreach (Transform cell in transform.GetChildren()) {
+			foreach (Transform item in cell.GetChildren()) {
 				if (item.tag == "hexsprite") {
-					EnableObjectWithImage (row.gameObject, 0);
+					EnableObjectWithImage (cell.gameObject, 0);
 
 					//random x flip
 					if (UnityEngine.Random.Range (0, 2) == 0) {
@@ -329,10 +329,10 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint> {
 	private void GenerateTrainingLevel2() {
 		ResetAllNPC();
 
-		foreach (Transform row in transform.GetChildren()) {
-			foreach (Transform item in row.GetChildren()) {
+		foreach (Transform cell in transform.GetChildren()) {
+			foreach (Transform item in cell.GetChildren()) {
 				if (item.tag == "hexsprite") {
-					EnableObjectWithImage (row.gameObject, 0);
+					EnableObjectWithImage (cell.gameObject, 0);
 
 					//random x flip
 					if (UnityEngine.Random.Range (0, 2) == 0) {
